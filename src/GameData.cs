@@ -312,7 +312,7 @@ public class GameData : MonoBehaviour
 
         if (ID == 6)
         {
-            Social.ReportProgress("", 100.0f, (bool sucess) =>
+            Social.ReportProgress("ACHIEVEMENT_ID_6", 100.0f, (bool sucess) =>
             {
             });
         }

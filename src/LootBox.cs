@@ -49,6 +49,8 @@ public class LootBox : MonoBehaviour
 
         if (_bAbrirTampa)
         {
+            _trfTampa.position = Vector3.Lerp(_trfTampa.position, _trfAberta.position, 10 * Time.deltaTime);
+            _trfTampa.rotation = Quaternion.Lerp(_trfTampa.rotation, _trfAberta.rotation, 10 * Time.deltaTime);
         }    
 	}
 
@@ -76,7 +78,7 @@ public class LootBox : MonoBehaviour
             Loot _loot = FindObjectOfType<Loot>();
             _loot.rarity = 3;
         }
-        else if (rand < _LootChanceRare && rand > _LootChanceLegendary)
+        else if (rand < _LootChanceRare && rand >= _LootChanceLegendary)
         {
             Debug.Log("Epic");
             int _randSkin = Random.Range(0, _Epic.Length);

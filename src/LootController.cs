@@ -33,6 +33,14 @@ public class LootController : MonoBehaviour
     {
         TimeSpan timer = unbiasedTimerEndTimestamp - UnbiasedTime.Instance.Now();
 
+        // Shown as hh:mm:ss, 00:00:00 once the end has passed.
+        lootReady = timer.TotalSeconds <= 0;
+        if (lootReady)
+        {
+            timer = TimeSpan.Zero;
+        }
+        strTime = string.Format("{0:00}:{1:00}:{2:00}", (int)timer.TotalHours, timer.Minutes, timer.Seconds);
+
         txtTime.text = strTime;
     }
 
@@ -93,11 +101,11 @@ public class LootController : MonoBehaviour
     }
 
     /// <summary>
-    /// Discards any remaining time and restarts the countdown at 60 seconds from now.
+    /// Discards any remaining time and restarts the countdown at 12 hours from now.
     /// </summary>
     public void add12Hours()
     {
-        unbiasedTimerEndTimestamp = UnbiasedTime.Instance.Now().AddSeconds(60);
+        unbiasedTimerEndTimestamp = UnbiasedTime.Instance.Now().AddHours(12);
         WriteTimestamp("unbiasedTimer", unbiasedTimerEndTimestamp);
     }
 } //end

@@ -85,6 +85,12 @@ public class Shell : MonoBehaviour
                 {
                     ativo = false;
                     Reset();
+
+                    // A shell sent back past the far end hits the running boss.
+                    if (GameController.instance.isBossActive)
+                    {
+                        GameController.instance.lastBoss.HitMe();
+                    }
                 }
             }
     	}
