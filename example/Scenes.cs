@@ -15,7 +15,7 @@ public static class Scenes
 
     public static void Register()
     {
-        Host.Scenes["Main"] = Main;
+        Host.Scenes["Main"] = MainMenu;
         Host.Scenes["Shop"] = Shop;
         Host.Scenes["MainGame"] = MainGame;
     }
@@ -43,7 +43,7 @@ public static class Scenes
     /// <summary>
     /// The menu: the loot box, seen by the camera 10 units in front of it, and its countdown.
     /// </summary>
-    static void Main()
+    static void MainMenu()
     {
         Sounds();
         new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
