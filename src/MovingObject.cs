@@ -77,7 +77,7 @@ public class MovingObject : MonoBehaviour
         {
             // Replaces the prefab reference with a private instance parented here. Scale is reset
             // after parenting so the parent's scale is not inherited.
-            hitEffect = Instantiate(hitEffect, me.position, me.rotation) as GameObject;
+            hitEffect = Instantiate(hitEffect, me.position, me.rotation);
             hitEffect.transform.SetParent(me);
             hitEffect.SetActive(false);
             hitEffect.transform.localScale = Vector3.one;

@@ -132,7 +132,7 @@ public class Shell : MonoBehaviour
     {
         if (hitEffect != null)
         {
-            GameObject hit = Instantiate(hitEffect, me.position + Vector3.up * 2f, Quaternion.identity) as GameObject;
+            GameObject hit = Instantiate(hitEffect, me.position + Vector3.up * 2f, Quaternion.identity);
             Destroy(hit, 2);
         }
 
