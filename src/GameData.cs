@@ -66,7 +66,6 @@ public class GameData : MonoBehaviour
     {
         PlayerPrefs.SetString("SkinsUnlock_" + ID, "True");
         PlayerPrefs.SetInt("SkinsCount", PlayerPrefs.GetInt("SkinsCount", 0) + 1);
-        int skinCount = PlayerPrefs.GetInt("SkinsCount", 0);
     }
 
     /// <summary>
